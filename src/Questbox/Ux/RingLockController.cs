@@ -1,0 +1,68 @@
+using Acme.Gui;
+using Questbox.Components;
+using Questbox.Signals;
+using Questbox.Ui;
+using Zenject;
+
+namespace Questbox.Ux
+{
+    public class RingLockController : UxManager, IPuzzle
+    {
+        private readonly RingLock _view;
+        private readonly NavigationSignal.OnBack _onBack;
+        private readonly QuestSignal.OpenLock _openLock;
+        private readonly QuestSignal.LevelStart _levelStart;
+
+        private bool _solved;
+
+        [Inject]
+        public RingLockController(RingLock view, NavigationSignal.OnBack onBack, QuestSignal.OpenLock openLock, QuestSignal.LevelStart levelStart): base(view)
+        {
+            _view = view;
+            _onBack = onBack;
+            _openLock = openLock;
+            _levelStart = levelStart;
+        }
+
+        public override void Listen()
+        {
+            // LevelStart is registered only when it has no listeners yet, so several puzzles
+            // sharing the signal do not stack duplicate ResetPuzzle handlers.
+            if (_levelStart.NumListeners == 0)
+            {
+                _levelStart.Listen(ResetPuzzle);
+            }
+
+            // The view drives this controller: ring taps call RotateRing, a match calls OnMatch,
+            // and back fires the navigation signal.
+            _view.Listen(RotateRing, OnMatch, _onBack.Fire);
+        }
+
+        public void RotateRing(UnityEngine.Transform ring)
+        {
+            _view.RotateRing(ring);
+        }
+
+        /// <summary>
+        /// Fired by the view once the rings line up; it marks the view solved and opens the lock
+        /// keyed "RingLock".
+        /// </summary>
+        public void OnMatch()
+        {
+            _solved = true;
+            _view.MarkSolved(true);
+            _openLock.Fire("RingLock");
+        }
+
+        /// <summary>
+        /// Runs on level start, then unsubscribes itself so the reset happens once per listen
+        /// cycle.
+        /// </summary>
+        public void ResetPuzzle()
+        {
+            _view.MarkSolved(false);
+            _view.ResetRings();            
+            _levelStart.Unlisten(ResetPuzzle);
+        }
+    }
+}

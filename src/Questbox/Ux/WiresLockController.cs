@@ -1,0 +1,76 @@
+using Acme.Gui;
+using Questbox.Components;
+using Questbox.Signals;
+using Questbox.Ui;
+using Zenject;
+using static Questbox.Ui.WiresLock;
+
+namespace Questbox.Ux
+{
+    public class WiresLockController : UxManager, IPuzzle
+    {
+        private readonly WiresLock _view;
+        private readonly NavigationSignal.OnBack _onBack;
+        private readonly QuestSignal.OpenLock _onOpen;
+        private readonly QuestSignal.LevelStart _levelStart;
+
+        private int _wires;
+        private WireColor _selected;
+
+        public WiresLockController(WiresLock view, NavigationSignal.OnBack onBack, QuestSignal.OpenLock onOpen, QuestSignal.LevelStart levelStart): base(view)
+        {
+            _view = view;
+            _onBack = onBack;
+            _onOpen = onOpen;
+            _levelStart = levelStart;
+        }
+
+        public override void Listen()
+        {
+            // Same single-listener guard as the ring lock, which keeps ResetPuzzle from being
+            // added twice.
+            if (_levelStart.NumListeners == 0)
+            {
+                _levelStart.Listen(ResetPuzzle);
+            }
+
+            _view.Listen(EnableWire, SelectWire, _onBack.Fire);
+        }
+
+        /// <summary>
+        /// Remembers the colour picked last; a wire is enabled only when the same colour is chosen
+        /// next.
+        /// </summary>
+        public void SelectWire(WireColor color)
+        {
+            _selected = color;
+        }
+
+        /// <summary>
+        /// A mismatched colour is ignored. Each match counts one wire, and the lock opens on
+        /// exactly the fourth, so later matches past four never fire again.
+        /// </summary>
+        public void EnableWire(WireColor color)
+        {
+            if (color == _selected)
+            {
+                _view.EnableWire(_selected);
+                _wires++;
+
+                if (_wires == 4)
+                {
+                    _onOpen.Fire("WiresLock");
+                }
+            }
+        }
+
+        /// <summary>
+        /// The count is not reset here, so wires counted in an earlier round carry over.
+        /// </summary>
+        public void ResetPuzzle()
+        {
+            _view.ResetWires();
+            _levelStart.Unlisten(ResetPuzzle);
+        }
+    }
+}
