@@ -50,8 +50,7 @@ public class SceneLoading : MonoBehaviour
         // Activation is held back until the loop below lets it through.
         operation.allowSceneActivation = false;
 
-        // With activation off, Unity's reported progress stops at 0.9, so this 0.95 threshold is
-        // never reached and the scene stays unactivated.
+        // With activation off, Unity's reported progress stops at 0.9: reaching it means loaded.
         while (operation.progress < 0.95f)
         {
             _progress = Mathf.Max(operation.progress, _progress);

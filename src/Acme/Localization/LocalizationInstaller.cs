@@ -1,11 +1,20 @@
 using UnityEngine;
 using Zenject;
 using ModestTree;
+using Acme.Cloud.DataService;
 
 namespace Acme.Localization{
     public class LocalizationInstaller : MonoInstaller {
+        [SerializeField] private LocalizationData   _data;
+        [SerializeField] private LanguageGroups     _groups;
+
         public override void InstallBindings() {
             InstallSignals();
+
+            // LanguageDetector needs the data, the groups and a store for the saved language.
+            Container.BindInstance( _data );
+            Container.BindInstance( _groups );
+            Container.Bind<IDataService>().To<PlayerPrefsDataService>().AsSingle();
 
             // The IInitializable binding makes Zenject call Initialize at startup, which sets the
             // first language.

@@ -61,6 +61,10 @@ namespace Questbox.Installers
             Container.BindInterfacesAndSelfTo<Cola.InteractManager>().AsSingle();
             Container.BindInterfacesAndSelfTo<Hundred.InputHelper>().AsSingle();
             Container.BindInterfacesAndSelfTo<Cola.InputController>().AsSingle();
+            Container.BindInterfacesAndSelfTo<Acme.Advertise.BannerController>().AsSingle();
+            Container.BindInterfacesAndSelfTo<Acme.Advertise.AdvertiseController>().AsSingle();
+            Container.BindInterfacesAndSelfTo<Backpack.CellContainer>().AsSingle();
+            Container.BindInterfacesAndSelfTo<Backpack.StackContainer>().AsSingle();
         }
 
         private void InstallViews()

@@ -39,9 +39,8 @@ namespace Questbox.Ui
             {
                 point.gameObject.UnlistenClick();
             }
-            // Clears the callback, so a move tween that finishes after Unlisten throws when it
-            // invokes it.
-            _onReady = null;
+            // The ready callback is kept, so a move that finishes after Unlisten still readies
+            // the controller.
         }
 
         public void MoveBall(Vector2 point, float duration)

@@ -65,10 +65,11 @@ namespace Questbox.Ux
         }
 
         /// <summary>
-        /// The count is not reset here, so wires counted in an earlier round carry over.
+        /// The count is reset with the wires, so a lock met again opens on four new wires.
         /// </summary>
         public void ResetPuzzle()
         {
+            _wires = 0;
             _view.ResetWires();
             _levelStart.Unlisten(ResetPuzzle);
         }

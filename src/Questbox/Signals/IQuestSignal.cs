@@ -1,0 +1,9 @@
+namespace Questbox.Signals
+{
+    /// <summary>
+    /// Marks the quest's own signals.
+    /// </summary>
+    public interface IQuestSignal
+    {
+    }
+}

@@ -1,0 +1,102 @@
+using System;
+using System.Collections.Generic;
+using Ui;
+using UnityEngine;
+using Xunit;
+
+namespace Components.Tests
+{
+    // TouchArea and UiTouchArea share their logic; each case runs on both.
+    public class TouchAreaTests : SceneTest
+    {
+        static readonly Vector2 P = new Vector2(640, 360);
+        readonly List<string> _log = new List<string>();
+
+        // A UI rect under the whole screen (a screen point is a world point without a canvas camera).
+        MonoBehaviour Area(Type type, bool collider)
+        {
+            var go = new GameObject("Touch", typeof(RectTransform));
+            ((RectTransform)go.transform).sizeDelta = new Vector2(4000, 4000);
+            if (collider)
+            {
+                Cam(new Vector3(0, 0, -10));
+                go.AddComponent<BoxCollider>().size = new Vector3(2, 2, 1);
+            }
+            var area = (MonoBehaviour)go.AddComponent(type);
+            foreach (var kind in new[] { "Press", "Drag", "Release", "Click" })
+            {
+                Action<Vector2> log = p => _log.Add(FormattableString.Invariant($"{kind} {p.x:0.##} {p.y:0.##}"));
+                Host.SetField(area, "On" + kind, log);
+            }
+            Host.Frame();
+            return area;
+        }
+
+        static void Step(Vector2 to)
+        {
+            Host.PointerMove(to);
+            Host.Frame();
+        }
+
+        [Theory, InlineData(typeof(TouchArea)), InlineData(typeof(UiTouchArea))]
+        public void PressClicksUnderTheDragDistanceAndDragsPastIt(Type type)
+        {
+            Area(type, false);
+            Host.PointerDown(P);
+            Host.Frame();
+            Step(P + new Vector2(8, 0));
+            Host.PointerUp();
+            Host.Frame();
+            Assert.Equal(new[] { "Press 640 360", "Release 640 360", "Click 640 360" }, _log);
+            _log.Clear();
+            Host.PointerDown(P);
+            Host.Frame();
+            Step(P + new Vector2(8, 0));
+            Step(P + new Vector2(20, 0));
+            Step(P + new Vector2(25, 0));
+            Host.PointerUp();
+            Host.Frame();
+            Assert.Equal(new[] { "Press 640 360", "Drag 20 0", "Drag 5 0", "Release 640 360" }, _log);
+        }
+
+        [Theory, InlineData(typeof(TouchArea)), InlineData(typeof(UiTouchArea))]
+        public void SecondTouchBlocksDragAndCancelsTheClick(Type type)
+        {
+            Area(type, false);
+            Host.PointerDown(P);
+            Host.Frame();
+            Host.TouchCount = 2;
+            Step(P + new Vector2(30, 0));
+            Step(P + new Vector2(60, 0));
+            Host.PointerUp();
+            Host.Frame();
+            Assert.Equal(new[] { "Press 640 360", "Release 640 360" }, _log);
+        }
+
+        [Theory, InlineData(typeof(TouchArea)), InlineData(typeof(UiTouchArea))]
+        public void WithAColliderOnlyAPressOnItCountsAtTheWorldHitPoint(Type type)
+        {
+            Area(type, true);
+            Host.Tap(W(3, 0));
+            Assert.Equal(new[] { "Release" }, _log.ConvertAll(e => e.Split(' ')[0]));
+            _log.Clear();
+            Host.Tap(W(0.5f, 0));
+            Assert.Equal(new[] { "Press 0.5 0", "Release 0.5 0", "Click 0.5 0" }, _log);
+        }
+
+        [Fact]
+        public void ResetDraggingStopsTheDragUntilTheNextPress()
+        {
+            var area = (UiTouchArea)Area(typeof(UiTouchArea), false);
+            Host.PointerDown(P);
+            Host.Frame();
+            Step(P + new Vector2(20, 0));
+            area.ResetDragging();
+            Step(P + new Vector2(40, 0));
+            Host.PointerUp();
+            Host.Frame();
+            Host.Tap(P);
+            Assert.Equal(new[] { "Press 640 360", "Drag 20 0", "Release 640 360", "Press 640 360", "Release 640 360", "Click 640 360" }, _log);
+        }
+    }
+}
