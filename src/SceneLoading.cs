@@ -51,7 +51,7 @@ public class SceneLoading : MonoBehaviour
         operation.allowSceneActivation = false;
 
         // With activation off, Unity's reported progress stops at 0.9: reaching it means loaded.
-        while (operation.progress < 0.95f)
+        while (operation.progress < 0.9f)
         {
             _progress = Mathf.Max(operation.progress, _progress);
             yield return new WaitForEndOfFrame();

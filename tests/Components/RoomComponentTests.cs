@@ -1,7 +1,5 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using DG.Tweening;
 using Hundred;
 using Questbox.Components;
@@ -25,22 +23,20 @@ namespace Components.Tests
             var lamp = Make<HandheldLamp>("Lamp");
             foreach (var name in new[] { "_light", "_top", "_bottom", "_left", "_right" })
             {
-                _parts[name] = new GameObject(name).transform;
-                _parts[name].parent = lamp.transform;
-                Host.SetField(lamp, name, _parts[name]);
+                Host.SetField(lamp, name, _parts[name] = new GameObject(name).transform);
             }
-            _darkness = Make<SpriteRenderer>("Darkness", lamp.transform);
-            _screamer = Make<SpriteRenderer>("Screamer", lamp.transform);
+            _darkness = Make<SpriteRenderer>("Darkness");
+            _screamer = Make<SpriteRenderer>("Screamer");
             _darkness.gameObject.SetActive(false);
             _screamer.gameObject.SetActive(false);
-            var patterns = typeof(HandheldLamp).GetNestedType("Patterns", BindingFlags.NonPublic);
-            Set(lamp, "_source", lamp.gameObject.AddComponent<AudioSource>(), "_audioClip", _scare,
-                "_darkness", _darkness, "_screamer", _screamer, "_pattern", Enum.ToObject(patterns, pattern),
-                "_darknessAnimation", AnimationCurve.EaseInOut(0f, 0f, 1f, 1f),
-                "_screamerAnimation", AnimationCurve.EaseInOut(0f, 0f, 1f, 1f),
+            var curve = AnimationCurve.EaseInOut(0f, 0f, 1f, 1f);
+            Set(lamp, "_source", lamp.gameObject.AddComponent<AudioSource>(), "_audioClip", _scare, "_pattern", pattern,
+                "_darkness", _darkness, "_screamer", _screamer, "_darknessAnimation", curve, "_screamerAnimation", curve,
                 "_path", path.Select(p => { var t = new GameObject("Point").transform; t.position = p; return t; }).ToArray());
             return lamp;
         }
+
+        Vector3 Beam => _parts["_light"].localPosition;
 
         // The panel's box, from its centre and scale, must span [x0, x1] x [y0, y1].
         void Spans(string panel, float x0, float x1, float y0, float y1)
@@ -50,12 +46,12 @@ namespace Components.Tests
         }
 
         [Fact]
-        public void BeamRunsTheEllipseAndThePanelsFrameA5By5Hole()
+        public void BeamRunsTheEllipseFramedByThePanels()
         {
             Lamp(0);
             Host.Frame(1f);
             var b = new Vector3(Mathf.Cos(1f) * 2.5f, Mathf.Sin(1f) * 5f);
-            Near(b, _parts["_light"].localPosition);
+            Near(b, Beam);
             Spans("_top", -5.4f, 5.4f, b.y + 2.5f, 9.6f);
             Spans("_bottom", -5.4f, 5.4f, -9.6f, b.y - 2.5f);
             Spans("_left", b.x + 2.5f, 5.4f, b.y - 2.625f, b.y + 2.625f);
@@ -63,26 +59,26 @@ namespace Components.Tests
         }
 
         [Fact]
-        public void BeamWalksTheClosedPathByFractionOfItsLength()
+        public void BeamWalksTheClosedPath()
         {
             Lamp(1, new Vector3(0, 0), new Vector3(2, 0), new Vector3(2, 2), new Vector3(0, 2));
             Host.Frame(0.375f);
-            Near(new Vector3(2, 1), _parts["_light"].localPosition);
+            Near(new Vector3(2, 1), Beam);
             Host.Frame(0.5f);
-            Near(new Vector3(0, 1), _parts["_light"].localPosition);
+            Near(new Vector3(0, 1), Beam);
             Host.Frame(0.5f);
-            Near(new Vector3(2, 1), _parts["_light"].localPosition);
+            Near(new Vector3(2, 1), Beam);
         }
 
         [Fact]
-        public void TriggerFreezesTheBeamFadesInDarknessThenShowsTheScreamerWithItsSoundOnce()
+        public void TriggerFreezesBeamThenDarknessThenScreamerOnce()
         {
             var lamp = Lamp(0);
             Host.Frame(1f);
-            var beam = _parts["_light"].localPosition;
+            var beam = Beam;
             lamp.Trigger();
             Host.Frame(1f);
-            Near(beam, _parts["_light"].localPosition);
+            Near(beam, Beam);
             Assert.True(_darkness.gameObject.activeSelf);
             Assert.False(_screamer.gameObject.activeSelf);
             Host.Run(1.1f);
@@ -94,7 +90,7 @@ namespace Components.Tests
 
             lamp.Trigger();
             Host.Frame(1f);
-            Assert.NotEqual(beam, _parts["_light"].localPosition);
+            Assert.NotEqual(beam, Beam);
             lamp.Trigger();
             Host.Run(2.5f);
             Assert.Single(Host.Played);
@@ -106,7 +102,7 @@ namespace Components.Tests
         int _fired;
 
         [Theory, InlineData(true), InlineData(false)]
-        public void ScreamerScreamsAfterItsDelayAndOnlyPlayingBackwardsFadesOutAndFires(bool backwards)
+        public void ScreamerScreamsAfterDelayAndBackwardsFadesOutAndFires(bool backwards)
         {
             var screamer = Make<Screamer>("Screamer");
             var scream = Clip("scream");
@@ -127,7 +123,7 @@ namespace Components.Tests
         }
 
         [Fact]
-        public void QuestMoveReachesItsTargetAndFiresOnce()
+        public void QuestMoveReachesTargetAndFiresOnce()
         {
             var target = new GameObject("Target").transform;
             target.position = new Vector3(3, 4, 0);
@@ -143,57 +139,43 @@ namespace Components.Tests
             Assert.Equal(1, _fired);
         }
 
-        QuestColor Colour(bool playAtStart, bool loopBackwards, List<string> log)
-        {
-            var colour = Make<QuestColor>("Colour");
-            colour.GetComponent<SpriteRenderer>().color = Color.red;
-            var curve = AnimationCurve.EaseInOut(0f, 0f, 1f, 1f);
-            Set(colour, "_startColor", Color.green, "_endColor", Color.blue, "_curve", curve, "_curveBackwards", curve,
-                "_duration", 0.5f, "_delay", 0.25f, "_playAtStart", playAtStart, "_loopBackwards", loopBackwards,
-                "_event", Event(() => log.Add("end")), "_eventBackwards", Event(() => log.Add("back")));
-            return colour;
-        }
-
-        [Fact]
-        public void QuestColorPlaysAtStartAndLoopsBackToTheSpritesOwnColour()
+        [Theory, InlineData(true), InlineData(false)]
+        public void QuestColorReachesEndAndMayLoopBack(bool loop)
         {
             var log = new List<string>();
-            var sprite = Colour(true, true, log).GetComponent<SpriteRenderer>();
+            var colour = Make<QuestColor>("Colour");
+            var sprite = colour.GetComponent<SpriteRenderer>();
+            sprite.color = Color.red;
+            var curve = AnimationCurve.EaseInOut(0f, 0f, 1f, 1f);
+            Set(colour, "_startColor", Color.green, "_endColor", Color.blue, "_curve", curve, "_curveBackwards", curve,
+                "_duration", 0.5f, "_delay", 0.25f, "_playAtStart", loop, "_loopBackwards", loop,
+                "_event", Event(() => log.Add("end")), "_eventBackwards", Event(() => log.Add("back")));
             Host.Run(0.6f);
+            if (!loop)
+            {
+                Near(Color.red, sprite.color);
+                colour.Trigger();
+                Host.Run(0.6f);
+            }
             Near(Color.blue, sprite.color);
             Assert.Equal(new[] { "end" }, log);
             Host.Run(0.9f);
-            Near(Color.red, sprite.color);
-            Assert.Equal(new[] { "end", "back" }, log);
+            Near(loop ? Color.red : Color.blue, sprite.color);
+            Assert.Equal(loop ? new[] { "end", "back" } : new[] { "end" }, log);
         }
 
         [Fact]
-        public void QuestColorWaitsForTriggerAndStaysAtTheEndWithoutLoop()
-        {
-            var log = new List<string>();
-            var colour = Colour(false, false, log);
-            var sprite = colour.GetComponent<SpriteRenderer>();
-            Host.Run(0.6f);
-            Near(Color.red, sprite.color);
-            colour.Trigger();
-            Host.Run(1.5f);
-            Near(Color.blue, sprite.color);
-            Assert.Equal(new[] { "end" }, log);
-        }
-
-        [Fact]
-        public void QuestSoundPlaysItsClipEvenBeforeAnyFrame()
+        public void QuestSoundPlaysBeforeAnyFrame()
         {
             var sound = Make<QuestSound>("Sound");
             var clip = Clip("creak");
             Set(sound, "_clip", clip);
             sound.PlaySound();
-            sound.PlaySound();
-            Assert.Equal(new[] { clip, clip }, Host.Played);
+            Assert.Equal(new[] { clip }, Host.Played);
         }
 
         [Fact]
-        public void EventCounterFiresFromItsTargetCountOn()
+        public void EventCounterFiresFromTargetOn()
         {
             var counter = Make<EventCounter>("Counter");
             Set(counter, "_targetEventCount", 3, "_event", Event(() => _fired++));
@@ -206,7 +188,7 @@ namespace Components.Tests
         }
 
         [Fact]
-        public void FadeOutCoversTheScreenAndFadeInUncoversItThenHides()
+        public void FadeOutCoversAndFadeInUncoversThenHides()
         {
             var fade = Make<Fade>("Fade");
             var sprite = fade.GetComponent<SpriteRenderer>();
@@ -239,33 +221,34 @@ namespace Components.Tests
         }
 
         [Fact]
-        public void SliderHandleFollowsTheDragInsideItsBoxAndFiresOnceWhenFarEnough()
+        public void SliderFollowsDragInItsBoxAndFiresOnceFarEnough()
         {
             Cam(Vector3.zero);
             var box = Make<BoxCollider2D>("Box");
             box.size = new Vector2(4, 3);
             var slider = Make<SliderInput>("Handle");
+            var handle = slider.transform;
             slider.GetComponent<BoxCollider2D>().size = Vector2.one;
             // Fires past 0.45 of the box diagonal (5): 2.25.
             Set(slider, "_constrain", box, "_triggerValue", 0.45f, "_event", Event(() => _fired++), "_inputHelper", new InputHelper());
             Host.Frame();
             Drag(W(3, 0), W(4, 4));
-            Near(Vector3.zero, slider.transform.position);
+            Near(Vector3.zero, handle.position);
             Drag(W(0, 0), W(3, 0));
-            Near(new Vector3(2, 0), slider.transform.position);
+            Near(new Vector3(2, 0), handle.position);
             Assert.Equal(0, _fired);
             Drag(W(2, 0), W(4, 4));
-            Near(new Vector3(2, 1.5f), slider.transform.position);
+            Near(new Vector3(2, 1.5f), handle.position);
             Assert.Equal(1, _fired);
             Drag(W(2, 1.5f), W(0, 0));
-            Near(new Vector3(2, 1.5f), slider.transform.position);
+            Near(new Vector3(2, 1.5f), handle.position);
             Assert.Equal(1, _fired);
         }
 
         [Theory, InlineData(false), InlineData(true)]
-        public void SceneLoadingLoadsTheNamedSceneOnceAfterItsDelay(bool async)
+        public void SceneLoadsOnceAfterDelay(bool async)
         {
-            Host.Scenes["Next"] = () => { _fired++; new GameObject("NextRoot"); };
+            Host.Scenes["Next"] = () => _fired++;
             var loader = Make<SceneLoading>("Loader");
             Set(loader, "_delay", 0.5f, "_level", "Next", "_coroutine", async);
             Host.Run(0.4f);

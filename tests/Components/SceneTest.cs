@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.Events;
 using Xunit;
@@ -7,17 +6,10 @@ using Xunit;
 
 namespace Components.Tests
 {
-    // Each test builds its own small scene on a fresh engine.
-    public abstract class SceneTest : IDisposable
+    // Each test builds its own small scene on a fresh engine (1280x720 screen).
+    public abstract class SceneTest
     {
         protected SceneTest()
-        {
-            Host.Reset();
-            Screen.width = 1280;
-            Screen.height = 720;
-        }
-
-        public void Dispose()
         {
             Host.Reset();
         }
@@ -45,27 +37,13 @@ namespace Components.Tests
             return e;
         }
 
-        protected static AudioClip Clip(string name)
-        {
-            return AudioClip.Create(name, 44100, 1, 44100, false);
-        }
+        protected static AudioClip Clip(string name) => AudioClip.Create(name, 44100, 1, 44100, false);
 
-        // An orthographic main camera of size 5: 72 screen pixels per world unit at 1280x720.
-        protected static Camera Cam(Vector3 position)
-        {
-            var cam = Make<Camera>("Main Camera");
-            cam.tag = "MainCamera";
-            cam.orthographic = true;
-            cam.orthographicSize = 5f;
-            cam.transform.position = position;
-            return cam;
-        }
+        // The default camera (orthographic, size 5): 72 screen pixels per world unit.
+        protected static void Cam(Vector3 position) => Make<Camera>("Main Camera").transform.position = position;
 
-        // The screen point over world (x, y) for that camera at the origin.
-        protected static Vector2 W(float x, float y)
-        {
-            return new Vector2(640f + x * 72f, 360f + y * 72f);
-        }
+        // The screen point over world (x, y) for that camera at x = y = 0.
+        protected static Vector2 W(float x, float y) => new Vector2(640f + x * 72f, 360f + y * 72f);
 
         protected static void Near(Vector3 expected, Vector3 actual)
         {

@@ -32,49 +32,43 @@ namespace Components.Tests
             return area;
         }
 
-        static void Step(Vector2 to)
+        // Press at P, move right by each offset a frame apart (`then` after the first move), release.
+        static void Press(Action then, params float[] moves)
         {
-            Host.PointerMove(to);
+            Host.PointerDown(P);
+            Host.Frame();
+            foreach (var x in moves)
+            {
+                Host.PointerMove(P + new Vector2(x, 0));
+                Host.Frame();
+                then?.Invoke();
+                then = null;
+            }
+            Host.PointerUp();
             Host.Frame();
         }
 
         [Theory, InlineData(typeof(TouchArea)), InlineData(typeof(UiTouchArea))]
-        public void PressClicksUnderTheDragDistanceAndDragsPastIt(Type type)
+        public void ClickUnderDragDistanceDragPastIt(Type type)
         {
             Area(type, false);
-            Host.PointerDown(P);
-            Host.Frame();
-            Step(P + new Vector2(8, 0));
-            Host.PointerUp();
-            Host.Frame();
+            Press(null, 8);
             Assert.Equal(new[] { "Press 640 360", "Release 640 360", "Click 640 360" }, _log);
             _log.Clear();
-            Host.PointerDown(P);
-            Host.Frame();
-            Step(P + new Vector2(8, 0));
-            Step(P + new Vector2(20, 0));
-            Step(P + new Vector2(25, 0));
-            Host.PointerUp();
-            Host.Frame();
+            Press(null, 8, 20, 25);
             Assert.Equal(new[] { "Press 640 360", "Drag 20 0", "Drag 5 0", "Release 640 360" }, _log);
         }
 
         [Theory, InlineData(typeof(TouchArea)), InlineData(typeof(UiTouchArea))]
-        public void SecondTouchBlocksDragAndCancelsTheClick(Type type)
+        public void SecondTouchBlocksDragAndClick(Type type)
         {
             Area(type, false);
-            Host.PointerDown(P);
-            Host.Frame();
-            Host.TouchCount = 2;
-            Step(P + new Vector2(30, 0));
-            Step(P + new Vector2(60, 0));
-            Host.PointerUp();
-            Host.Frame();
+            Press(() => Host.TouchCount = 2, 8, 30, 60);
             Assert.Equal(new[] { "Press 640 360", "Release 640 360" }, _log);
         }
 
         [Theory, InlineData(typeof(TouchArea)), InlineData(typeof(UiTouchArea))]
-        public void WithAColliderOnlyAPressOnItCountsAtTheWorldHitPoint(Type type)
+        public void ColliderTakesOnlyPressesOnItAtHitPoint(Type type)
         {
             Area(type, true);
             Host.Tap(W(3, 0));
@@ -85,16 +79,10 @@ namespace Components.Tests
         }
 
         [Fact]
-        public void ResetDraggingStopsTheDragUntilTheNextPress()
+        public void ResetDraggingStopsDragTillNextPress()
         {
             var area = (UiTouchArea)Area(typeof(UiTouchArea), false);
-            Host.PointerDown(P);
-            Host.Frame();
-            Step(P + new Vector2(20, 0));
-            area.ResetDragging();
-            Step(P + new Vector2(40, 0));
-            Host.PointerUp();
-            Host.Frame();
+            Press(area.ResetDragging, 20, 40);
             Host.Tap(P);
             Assert.Equal(new[] { "Press 640 360", "Drag 20 0", "Release 640 360", "Press 640 360", "Release 640 360", "Click 640 360" }, _log);
         }

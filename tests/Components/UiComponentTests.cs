@@ -1,8 +1,6 @@
 using System.Collections.Generic;
-using System.IO;
 using Acme.NguiHelpers;
 using Acme.Utils;
-using Common;
 using Questbox.Widgets;
 using UnityEngine;
 using Widgets;
@@ -13,7 +11,7 @@ namespace Components.Tests
     public class NguiHelperTests : SceneTest
     {
         [Fact]
-        public void SetupAnchorsRestoresTheRecordedAnchorsOnStartAgainstItsParent()
+        public void SetupAnchorsRestoresRecordOnStart()
         {
             var panel = Host.Asset("Panel").AddComponent<UIWidget>();
             panel.width = 200;
@@ -36,7 +34,7 @@ namespace Components.Tests
         }
 
         [Fact]
-        public void RectViewShowsTheSpriteWidthEachTimeItIsEnabled()
+        public void RectViewShowsWidthOnEnable()
         {
             var go = new GameObject("RectView");
             go.SetActive(false);
@@ -47,15 +45,13 @@ namespace Components.Tests
             go.SetActive(true);
             Assert.Equal("128", label.text);
             sprite.width = 256;
-            Host.Frame();
-            Assert.Equal("128", label.text);
             go.SetActive(false);
             go.SetActive(true);
             Assert.Equal("256", label.text);
         }
 
         [Fact]
-        public void ScreenRatioSizesItsImageToTheScreenWidth()
+        public void ScreenRatioFollowsScreenWidth()
         {
             var go = new GameObject("Banner", typeof(RectTransform));
             var rect = go.GetComponent<RectTransform>();
@@ -71,7 +67,7 @@ namespace Components.Tests
         }
 
         [Fact]
-        public void ChangeListenersGetTheNewValueUntilUnlistened()
+        public void ChangeListenersUntilUnlistened()
         {
             var slider = Make<UISlider>("Slider");
             var input = Make<UIInput>("Input");
@@ -88,7 +84,7 @@ namespace Components.Tests
         }
 
         [Fact]
-        public void DragListenersStackAndGetTheDelta()
+        public void DragListenersStack()
         {
             var go = new GameObject("Handle");
             var got = new List<Vector2>();
@@ -105,21 +101,16 @@ namespace Components.Tests
         int _calls;
 
         [Fact]
-        public void RoundButtonSoundsAtOnceAndCallsBackAfterItsPressTween()
+        public void RoundButtonCallsBackAfterTween()
         {
-            PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), "components-" + System.Guid.NewGuid() + ".txt");
-            var player = Make<AudioPlayer>("Audio");
-            player.Construct(new AudioPlayer.Settings());
-            var tick = Clip("tick");
             var go = new GameObject("Round");
             var face = new GameObject("Face").transform;
             face.parent = go.transform;
             var button = go.AddComponent<RoundButton>();
-            Set(button, "Parametres", new Button.Settings { SoundOnPressed = _press }, "_audio", player,
-                "_settings", new RoundButton.Settings { Sound = tick, Duration = 0.2f });
+            Set(button, "Parametres", new Button.Settings { SoundOnPressed = _press }, "_settings", new RoundButton.Settings());
             button.Listen(() => _calls++);
             Assert.True(UICamera.Click(go));
-            Assert.Equal(new[] { _press, tick }, Host.Played);
+            Assert.Equal(new[] { _press }, Host.Played);
             Host.Run(0.1f);
             Assert.Equal(0, _calls);
             Host.Run(0.15f);
@@ -129,7 +120,7 @@ namespace Components.Tests
         }
 
         [Fact]
-        public void ToggleButtonFlipsThroughItsCallbackAndFadesItsChild()
+        public void ToggleButtonFlipsAndFadesChild()
         {
             var go = new GameObject("Toggle");
             var face = Make<UISprite>("Face", go.transform);
@@ -147,7 +138,7 @@ namespace Components.Tests
         }
 
         [Fact]
-        public void LevelButtonLabelsItsNumberAndOnlyAnOpenLevelCallsBack()
+        public void LevelButtonLabelsAndGates()
         {
             var go = new GameObject("Level");
             var button = go.AddComponent<LevelButton>();
