@@ -10,10 +10,6 @@ public class EventDelegate
     // Code-made callbacks are not serialized, as in NGUI: a clone gets an empty delegate.
     [NonSerialized] Callback mCallback;
 
-    public EventDelegate()
-    {
-    }
-
     public EventDelegate(Callback call)
     {
         mCallback = call;

@@ -4,12 +4,6 @@ using UnityEngine;
 
 public class UIRoot : MonoBehaviour
 {
-    public enum Scaling
-    {
-        Flexible,
-        Constrained
-    }
-
     static readonly List<UIRoot> mList = new List<UIRoot>();
 
     // Enabled roots in enabling order; roots destroyed without a disable are dropped on reading.
@@ -22,22 +16,10 @@ public class UIRoot : MonoBehaviour
         }
     }
 
-    public Scaling scalingStyle = Scaling.Flexible;
-    public int manualHeight = 720;
-    public int minimumHeight = 320;
-    public int maximumHeight = 1536;
-
-    // Flexible follows the screen within the limits; Constrained keeps the manual height.
+    // Flexible scaling (NGUI's default): the screen height within NGUI's default limits.
     public int activeHeight
     {
-        get
-        {
-            if (scalingStyle == Scaling.Constrained)
-            {
-                return manualHeight;
-            }
-            return Mathf.Clamp(Screen.height, minimumHeight, maximumHeight);
-        }
+        get { return Mathf.Clamp(Screen.height, 320, 1536); }
     }
 
     void OnEnable()

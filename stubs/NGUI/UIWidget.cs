@@ -53,8 +53,8 @@ public class UIWidget : UIRect
         this.height = Mathf.RoundToInt(height);
     }
 
-    // Snaps the position to whole pixels; sprites also take their native size.
-    public virtual void MakePixelPerfect()
+    // Snaps the position to whole pixels.
+    public void MakePixelPerfect()
     {
         var p = transform.localPosition;
         transform.localPosition = new Vector3(Mathf.Round(p.x), Mathf.Round(p.y), p.z);

@@ -1,4 +1,4 @@
-// Stand-in for Unity's AnimationCurve and Keyframe: Hermite segments between keys, clamped outside them.
+// Stand-in for Unity's AnimationCurve and Keyframe: Hermite segments with flat tangents between keys, clamped outside them.
 using System;
 
 namespace UnityEngine
@@ -6,11 +6,11 @@ namespace UnityEngine
     [Serializable]
     public struct Keyframe
     {
-        public float time, value, inTangent, outTangent;
+        public float time, value;
 
-        public Keyframe(float time, float value, float inTangent = 0f, float outTangent = 0f)
+        public Keyframe(float time, float value)
         {
-            (this.time, this.value, this.inTangent, this.outTangent) = (time, value, inTangent, outTangent);
+            (this.time, this.value) = (time, value);
         }
     }
 
@@ -27,8 +27,6 @@ namespace UnityEngine
             Array.Sort(_keys, (a, b) => a.time.CompareTo(b.time));
         }
 
-        public Keyframe[] keys => (Keyframe[])_keys.Clone();
-
         public float Evaluate(float time)
         {
             var k = _keys;
@@ -38,19 +36,13 @@ namespace UnityEngine
             int i = 1;
             while (k[i].time < time) i++;
             Keyframe a = k[i - 1], b = k[i];
-            float dt = b.time - a.time, t = (time - a.time) / dt, t2 = t * t, t3 = t2 * t;
-            return (2 * t3 - 3 * t2 + 1) * a.value + (t3 - 2 * t2 + t) * dt * a.outTangent + (3 * t2 - 2 * t3) * b.value + (t3 - t2) * dt * b.inTangent;
+            float t = (time - a.time) / (b.time - a.time), t2 = t * t, t3 = t2 * t;
+            return (2 * t3 - 3 * t2 + 1) * a.value + (3 * t2 - 2 * t3) * b.value;
         }
 
         public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
         {
             return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
-        }
-
-        public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            float s = timeEnd == timeStart ? 0f : (valueEnd - valueStart) / (timeEnd - timeStart);
-            return new AnimationCurve(new Keyframe(timeStart, valueStart, s, s), new Keyframe(timeEnd, valueEnd, s, s));
         }
     }
 }

@@ -28,7 +28,6 @@ namespace UnityEngine.EventSystems
     public struct RaycastResult
     {
         public GameObject gameObject;
-        public Vector2 screenPosition;
     }
 
     public class EventSystem : MonoBehaviour
@@ -50,7 +49,7 @@ namespace UnityEngine.EventSystems
                 if (!g.Dead && g.transform.Parent == null) Walk(g.transform, eventData.position, hits);
             hits.Reverse();
             raycastResults.Clear();
-            raycastResults.AddRange(hits.ConvertAll(g => new RaycastResult { gameObject = g, screenPosition = eventData.position }));
+            raycastResults.AddRange(hits.ConvertAll(g => new RaycastResult { gameObject = g }));
         }
 
         private static void Walk(Transform t, Vector2 point, List<GameObject> hits)

@@ -15,7 +15,6 @@ namespace UnityEngine.Events
         private readonly List<UnityAction> _listeners = new List<UnityAction>();
 
         public void AddListener(UnityAction call) => _listeners.Add(call);
-        public void RemoveListener(UnityAction call) => _listeners.Remove(call);
 
         // A call set in the inspector: a target, a public method and an optional fixed argument.
         public void AddPersistentListener(Object target, string methodName, object argument = null) => _calls.Add((target, methodName, argument));

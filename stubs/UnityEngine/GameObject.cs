@@ -22,7 +22,6 @@ namespace UnityEngine
         }
 
         public Transform transform => (Transform)Parts[0];
-        public GameObject gameObject => this;
         public bool activeSelf => Active;
         public bool activeInHierarchy => Active && (transform.Parent == null ? !IsAsset : transform.Parent.gameObject.activeInHierarchy);
 
@@ -56,13 +55,6 @@ namespace UnityEngine
             if (!includeInactive && !t.gameObject.ActiveInTree) return;
             list.AddRange(t.gameObject.GetComponents<T>());
             foreach (var child in t.Children) Collect(child, includeInactive, list);
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            for (var t = transform; t != null; t = t.Parent)
-                if (t.gameObject.ActiveInTree && t.gameObject.Parts.OfType<T>().Any()) return t.gameObject.GetComponent<T>();
-            return default(T);
         }
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
@@ -122,14 +114,10 @@ namespace UnityEngine
             set { if (Go != null) Go.name = value; else base.name = value; }
         }
 
-        public string tag { get { return Go.tag; } set { Go.tag = value; } }
         public bool CompareTag(string value) => Go.CompareTag(value);
         public T GetComponent<T>() => Go.GetComponent<T>();
-        public Component GetComponent(Type type) => Go.GetComponent(type);
-        public T[] GetComponents<T>() => Go.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => Go.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => Go.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => Go.GetComponentInParent<T>();
 
         internal override void Kill()
         {
@@ -153,15 +141,7 @@ namespace UnityEngine
     {
         internal bool Enabled = true;
 
-        public bool enabled
-        {
-            get { return Enabled; }
-            set
-            {
-                Enabled = value;
-                (this as MonoBehaviour)?.Sync();
-            }
-        }
+        public bool enabled => Enabled;
 
         public bool isActiveAndEnabled => Enabled && Go != null && Go.activeInHierarchy;
     }

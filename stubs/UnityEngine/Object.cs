@@ -13,7 +13,6 @@ namespace UnityEngine
         public virtual string name { get; set; } = "";
 
         internal static bool Alive(Object o) => !ReferenceEquals(o, null) && !o.Dead;
-        public static implicit operator bool(Object o) => Alive(o);
         public static bool operator !=(Object a, Object b) => !(a == b);
 
         public static bool operator ==(Object a, Object b)

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Camera (orthographic), Ray, Physics/Physics2D point and ray tests against box colliders.
+// Stand-in for Unity's Camera (orthographic), Ray, Physics ray tests and 2D point tests against box colliders.
 using System;
 
 namespace UnityEngine
@@ -16,7 +16,6 @@ namespace UnityEngine
     {
         public Collider collider;
         public Vector3 point;
-        public float distance;
         public Transform transform => collider?.transform;
     }
 
@@ -60,15 +59,14 @@ namespace UnityEngine
         internal abstract bool Hit(Ray ray, out float distance);
     }
 
-    // Axis-aligned box around the transform's point for `center`, sized by the lossy scale.
+    // Axis-aligned box around the transform's position, sized by the lossy scale.
     public sealed class BoxCollider : Collider
     {
-        public Vector3 center;
         public Vector3 size = Vector3.one;
 
         internal override bool Hit(Ray ray, out float distance)
         {
-            var c = transform.TransformPoint(center);
+            var c = transform.position;
             var s = Vector3.Scale(transform.lossyScale, size);
             float near = float.NegativeInfinity, far = float.PositiveInfinity;
             for (int i = 0; i < 3; i++)
@@ -94,7 +92,7 @@ namespace UnityEngine
                 if (c.enabled && (layerMask & 1 << c.gameObject.layer) != 0 && c.Hit(ray, out var d) && d <= maxDistance)
                 {
                     maxDistance = d;
-                    hitInfo = new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d) };
+                    hitInfo = new RaycastHit { collider = c, point = ray.GetPoint(d) };
                 }
             return hitInfo.collider != null;
         }
@@ -102,25 +100,18 @@ namespace UnityEngine
 
     public abstract class Collider2D : Behaviour
     {
-        public Vector2 offset;
-
         public abstract bool OverlapPoint(Vector2 point);
     }
 
-    // Size and offset are in the transform's local space, so its scale and rotation apply.
+    // Size is in the transform's local space, so its scale and rotation apply.
     public sealed class BoxCollider2D : Collider2D
     {
         public Vector2 size = Vector2.one;
 
         public override bool OverlapPoint(Vector2 point)
         {
-            var p = (Vector2)transform.InverseTransformPoint(new Vector3(point.x, point.y, transform.position.z)) - offset;
+            var p = (Vector2)transform.InverseTransformPoint(new Vector3(point.x, point.y, transform.position.z));
             return isActiveAndEnabled && Math.Abs(p.x) <= size.x / 2 && Math.Abs(p.y) <= size.y / 2;
         }
-    }
-
-    public static class Physics2D
-    {
-        public static Collider2D OverlapPoint(Vector2 point) => Array.Find(Object.FindObjectsOfType<Collider2D>(), c => c.OverlapPoint(point));
     }
 }

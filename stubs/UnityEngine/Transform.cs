@@ -17,16 +17,6 @@ namespace UnityEngine
         public int childCount => Children.Count;
         public Transform GetChild(int index) => Children[index];
 
-        public Transform Find(string path)
-        {
-            var t = this;
-            foreach (var part in path.Split('/'))
-                if ((t = t.Children.Find(c => c.name == part)) == null) return null;
-            return t;
-        }
-
-        public void SetParent(Transform p) => SetParent(p, true);
-
         public void SetParent(Transform p, bool worldPositionStays)
         {
             if (ReferenceEquals(p, Parent)) return;
@@ -50,11 +40,7 @@ namespace UnityEngine
             p?.Children.Add(this);
         }
 
-        public Vector3 localEulerAngles
-        {
-            get { return localRotation.eulerAngles; }
-            set { localRotation = Quaternion.Euler(value); }
-        }
+        public Vector3 localEulerAngles => localRotation.eulerAngles;
 
         public Vector3 position
         {
@@ -75,7 +61,6 @@ namespace UnityEngine
         }
 
         public Vector3 lossyScale => Parent == null ? localScale : Vector3.Scale(Parent.lossyScale, localScale);
-        public void Rotate(Vector3 eulers) => localRotation *= Quaternion.Euler(eulers);
 
         public Vector3 TransformPoint(Vector3 p)
         {
@@ -104,30 +89,11 @@ namespace UnityEngine
         }
     }
 
-    // Anchors, pivot and size as Unity's; the rect is centred on the pivot.
+    // Anchors and pivot stay at Unity's default (the centre), so the rect is sizeDelta centred on the transform.
     public sealed class RectTransform : Transform
     {
-        public Vector2 anchorMin = new Vector2(0.5f, 0.5f), anchorMax = new Vector2(0.5f, 0.5f), pivot = new Vector2(0.5f, 0.5f);
         public Vector2 sizeDelta = new Vector2(100, 100);
 
-        public Rect rect
-        {
-            get
-            {
-                var s = Parent is RectTransform p ? Vector2.Scale(p.rect.size, anchorMax - anchorMin) + sizeDelta : sizeDelta;
-                return new Rect(-pivot.x * s.x, -pivot.y * s.y, s.x, s.y);
-            }
-        }
-
-        // From the anchors' reference point in the parent (interpolated by the pivot) to the pivot.
-        public Vector2 anchoredPosition
-        {
-            get { return (Vector2)localPosition - AnchorPoint; }
-            set { localPosition = new Vector3(value.x + AnchorPoint.x, value.y + AnchorPoint.y, localPosition.z); }
-        }
-
-        private Vector2 AnchorPoint => Parent is RectTransform p
-            ? p.rect.min + Vector2.Scale(p.rect.size, anchorMin + Vector2.Scale(anchorMax - anchorMin, pivot))
-            : Vector2.zero;
+        public Rect rect => new Rect(-0.5f * sizeDelta.x, -0.5f * sizeDelta.y, sizeDelta.x, sizeDelta.y);
     }
 }

@@ -15,8 +15,6 @@ namespace Zenject
     public class InjectContext
     {
         public DiContainer Container { get; internal set; }
-        // The type whose constructor or members want the value; null for a direct Resolve.
-        public Type ObjectType { get; internal set; }
     }
 
     public class Binding
@@ -173,14 +171,14 @@ namespace Zenject
 
         internal List<T> ResolveAll<T>()
         {
-            return Matching(typeof(T), null).Select(binding => (T)binding.Get(this, Context(null))).ToList();
+            return Matching(typeof(T), null).Select(binding => (T)binding.Get(this, Context())).ToList();
         }
 
         internal void ResolveNonLazy()
         {
             foreach (var binding in _bindings.Where(binding => binding.IsNonLazy).ToList())
             {
-                binding.Get(this, Context(null));
+                binding.Get(this, Context());
             }
         }
 
@@ -288,7 +286,7 @@ namespace Zenject
             var found = Matching(type, into);
             if (found.Count == 1)
             {
-                return found[0].Get(this, Context(into));
+                return found[0].Get(this, Context());
             }
             if (found.Count == 0 && type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
             {
@@ -296,7 +294,7 @@ namespace Zenject
                 var list = (IList)Activator.CreateInstance(type);
                 foreach (var binding in Matching(item, into))
                 {
-                    list.Add(binding.Get(this, Context(into)));
+                    list.Add(binding.Get(this, Context()));
                 }
                 return list;
             }
@@ -314,9 +312,9 @@ namespace Zenject
             return conditional.Count > 0 ? conditional : all.Where(binding => binding.Into == null).ToList();
         }
 
-        private InjectContext Context(Type into)
+        private InjectContext Context()
         {
-            return new InjectContext { Container = this, ObjectType = into };
+            return new InjectContext { Container = this };
         }
 
         private object[] Arguments(MethodBase method, Type into)
