@@ -16,11 +16,11 @@ namespace Hundred
         }
 
         /// <summary>
-        /// The pointer mapped through the main camera.
+        /// The pointer mapped through the main camera, on the camera's plane.
         /// </summary>
-        public Vector2 CursorPosition()
+        public Vector3 CursorPosition()
         {
-            return (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            return Camera.main.ScreenToWorldPoint(Input.mousePosition);
         }
     }
 }

@@ -149,7 +149,7 @@ namespace Ui
 
             if (Input.GetMouseButtonDown(0) && hit)
             {
-                _previous = Input.mousePosition;
+                _previous = SendDelta ? Input.mousePosition : (Vector3)localPoint;
                 _drag = false;
                 // The drag state and the maximum distance restart on each new press.
                 _distance = 0f;

@@ -141,7 +141,7 @@ namespace Ui
 
             if (Input.GetMouseButtonDown(0) && hit)
             {
-                _previous = Input.mousePosition;
+                _previous = _sendDelta ? Input.mousePosition : (Vector3)localPoint;
                 _drag = false;
                 // Each press resets the drag tracking.
                 _distance = 0f;

@@ -223,7 +223,8 @@ namespace Components.Tests
         [Fact]
         public void SliderFollowsDragInItsBoxAndFiresOnceFarEnough()
         {
-            Cam(Vector3.zero);
+            // The camera stands off the handle's plane, as in the game's scene.
+            Cam(new Vector3(0, 0, -10));
             var box = Make<BoxCollider2D>("Box");
             box.size = new Vector2(4, 3);
             var slider = Make<SliderInput>("Handle");

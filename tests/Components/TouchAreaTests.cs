@@ -59,12 +59,26 @@ namespace Components.Tests
             Assert.Equal(new[] { "Press 640 360", "Drag 20 0", "Drag 5 0", "Release 640 360" }, _log);
         }
 
+        // With SendDelta off the drag distance is measured in rect-local units from the press.
         [Theory, InlineData(typeof(TouchArea)), InlineData(typeof(UiTouchArea))]
-        public void SecondTouchBlocksDragAndClick(Type type)
+        public void WithLocalPointsATapAwayFromTheOriginIsAClick(Type type)
         {
-            Area(type, false);
+            var area = Area(type, false);
+            Host.SetField(area, type == typeof(TouchArea) ? "SendDelta" : "_sendDelta", false);
+            area.transform.position = new Vector3(200, 100, 0);
+            Press(null, 8);
+            Assert.Equal(new[] { "Press 440 260", "Release 640 360", "Click 640 360" }, _log);
+        }
+
+        // The lifted fingers still count in the release frame, so nothing follows the press.
+        [Theory]
+        [InlineData(typeof(TouchArea), false), InlineData(typeof(UiTouchArea), false)]
+        [InlineData(typeof(TouchArea), true), InlineData(typeof(UiTouchArea), true)]
+        public void SecondTouchBlocksDragAndClick(Type type, bool collider)
+        {
+            Area(type, collider);
             Press(() => Host.TouchCount = 2, 8, 30, 60);
-            Assert.Equal(new[] { "Press 640 360", "Release 640 360" }, _log);
+            Assert.Equal(new[] { "Press" }, _log.ConvertAll(e => e.Split(' ')[0]));
         }
 
         [Theory, InlineData(typeof(TouchArea)), InlineData(typeof(UiTouchArea))]

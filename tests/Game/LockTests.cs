@@ -144,12 +144,18 @@ namespace Questbox.Game.Tests
         }
 
         [Fact]
-        public void AWireIntoAnotherColoursHoleStaysOff()
+        public void AWireIntoAnotherColoursHoleStaysOffAndAConnectedHoleCountsNothingMore()
         {
             EnterRoom("Wires");
             Tap("Wires", "RedWire", "BlueHole");
             Assert.Empty(Labels);
             Assert.True(Visible("RedWire"));
+            Tap("RedWire", "RedHole", "RedHole", "RedHole", "RedHole");
+            Wait(0.6f);
+            Assert.Equal("Wires", Room);
+            Tap("BlueWire", "BlueHole", "GreenWire", "GreenHole", "YellowWire", "YellowHole");
+            Wait(0.6f);
+            Assert.Equal("Rings", Room);
         }
 
         [Fact]

@@ -47,14 +47,15 @@ namespace Questbox.Ux
         }
 
         /// <summary>
-        /// A mismatched colour is ignored. Each match counts one wire, and the lock opens on
-        /// exactly the fourth, so later matches past four never fire again.
+        /// A mismatched colour is ignored. Each match counts one wire and spends the selection, so
+        /// a connected hole tapped again counts nothing; the lock opens on exactly the fourth.
         /// </summary>
         public void EnableWire(WireColor color)
         {
             if (color == _selected)
             {
                 _view.EnableWire(_selected);
+                _selected = WireColor.None;
                 _wires++;
 
                 if (_wires == 4)
