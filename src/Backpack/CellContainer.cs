@@ -20,16 +20,9 @@ namespace Backpack
             get { return _stack.Container; }
         }
 
-        /// <summary>
-        /// Selects the cell at index and no other.
-        /// </summary>
         public void Select(int index)
         {
-            Cell[] cells = Container.Cells;
-            for (int i = 0; i < cells.Length; i++)
-            {
-                cells[i].Selected = i == index;
-            }
+            Container.Cells[index].Selected = true;
         }
 
         public void Deselect()

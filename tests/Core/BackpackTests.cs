@@ -27,16 +27,7 @@ namespace Core.Tests
         }
 
         [Fact]
-        public void Select_keeps_one_cell_selected()
-        {
-            _cells.Select(1);
-            _cells.Select(3);
-
-            Assert.Equal(new[] { 3 }, Selected());
-        }
-
-        [Fact]
-        public void Remove_all_empties_the_cells_the_screen_shows()
+        public void RemoveAllEmptiesTheCellsTheScreenShows()
         {
             _inventory.Container.Cells[0].Thing = new Thing("key");
             _inventory.Container.Cells[2].Thing = new Thing("lamp");

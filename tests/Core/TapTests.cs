@@ -64,7 +64,7 @@ namespace Core.Tests
         }
 
         [Fact]
-        public void A_tap_reaches_the_button_under_it_only()
+        public void ATapReachesTheButtonUnderItOnly()
         {
             Tap(Spot);
             Assert.Equal(1, _pressed);
@@ -74,7 +74,7 @@ namespace Core.Tests
         }
 
         [Fact]
-        public void A_locked_button_takes_no_tap()
+        public void ALockedButtonTakesNoTap()
         {
             _button.SetLocked(true);
 

@@ -63,7 +63,7 @@ namespace Core.Tests
         }
 
         [Fact]
-        public void A_window_hides_what_was_open()
+        public void AWindowHidesWhatWasOpen()
         {
             _container.Resolve<CodePoint<Menu>>();
             Assert.True(Screen.Made.Single().Shown);
@@ -75,7 +75,7 @@ namespace Core.Tests
         }
 
         [Fact]
-        public void A_popup_leaves_the_screen_shown()
+        public void APopupLeavesTheScreenShown()
         {
             _windows.Window<Game>().Fire();
             _windows.PopUp<Lock>().Fire();
@@ -85,7 +85,7 @@ namespace Core.Tests
         }
 
         [Fact]
-        public void Back_closes_only_the_popup()
+        public void BackClosesOnlyThePopup()
         {
             _windows.Window<Game>().Fire();
             _windows.PopUp<Lock>().Fire();
@@ -98,7 +98,7 @@ namespace Core.Tests
         }
 
         [Fact]
-        public void Nothing_is_resolved_before_its_signal_fires()
+        public void NothingIsResolvedBeforeItsSignalFires()
         {
             var game = _windows.Window<Game>();
             _windows.PopUp<Lock>();

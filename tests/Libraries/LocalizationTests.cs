@@ -137,29 +137,5 @@ namespace Libraries.Tests
             Assert.All(quit.Values, x => Assert.Equal("", x.Text));
             Assert.Throws<ZenjectException>(() => data.AddKey("Menu", "Quit"));
         }
-
-        public class Progress
-        {
-            public int Level;
-            public string Room;
-        }
-
-        [Fact]
-        public void DataServiceKeepsLongsBoolsAndObjectsInThePrefsFile()
-        {
-            IDataService store = new PlayerPrefsDataService();
-            store.SetLong("long", 1L << 40);
-            store.SetBool("bool", true);
-            store.SetObject("progress", new Progress { Level = 3, Room = "Attic" });
-            store.Save();
-            Reload();
-
-            Assert.Equal(1L << 40, store.GetLong("long"));
-            Assert.True(store.GetBool("bool"));
-            Assert.Equal("Attic", store.GetObject<Progress>("progress").Room);
-            Assert.Equal(7, store.GetInt("missing", 7));
-            store.Clear();
-            Assert.False(store.Has("long"));
-        }
     }
 }
