@@ -24,15 +24,15 @@ namespace DG.Tweening
             return Make<Color, ColorOptions>(getter, setter, endValue, duration);
         }
 
-        // Kills the live tweens whose target is `target`, completing them first if asked; returns how many.
-        public static int Kill(object target, bool complete = false)
+        // Kills the live tweens whose target is `target`; returns how many.
+        public static int Kill(object target)
         {
             int count = 0;
             foreach (var tween in DOTweenComponent.Live.ToArray())
             {
                 if (tween.active && Equals(tween.target, target))
                 {
-                    tween.Kill(complete);
+                    tween.Kill();
                     count++;
                 }
             }

@@ -75,9 +75,9 @@ namespace DG.Tweening
                 .SetTarget(target);
         }
 
-        public static int DOKill(this Component target, bool complete = false)
+        public static int DOKill(this Component target)
         {
-            return DOTween.Kill(target, complete);
+            return DOTween.Kill(target);
         }
     }
 

@@ -9,8 +9,7 @@ namespace DG.Tweening
 
     public enum Ease
     {
-        Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic,
-        InBack, OutBack, InBounce, OutBounce
+        Unset, Linear, InSine, OutSine, OutQuad
     }
 
     public abstract class Tween
@@ -30,16 +29,8 @@ namespace DG.Tweening
         // Sets the value at eased progress p; p == 1 sets the end value exactly.
         internal abstract void Apply(float p);
 
-        public void Kill(bool complete = false)
+        public void Kill()
         {
-            if (!active)
-            {
-                return;
-            }
-            if (complete && !TargetDestroyed())
-            {
-                Finish();
-            }
             active = false;
         }
 
@@ -93,46 +84,14 @@ namespace DG.Tweening
 
         static float Eased(Ease ease, float t)
         {
-            const float c1 = 1.70158f, c3 = c1 + 1f;
             float u = 1f - t;
             switch (ease)
             {
                 case Ease.Linear: return t;
                 case Ease.InSine: return 1f - (float)Math.Cos(t * Math.PI / 2);
                 case Ease.OutSine: return (float)Math.Sin(t * Math.PI / 2);
-                case Ease.InOutSine: return (1f - (float)Math.Cos(t * Math.PI)) / 2f;
-                case Ease.InQuad: return t * t;
-                case Ease.InOutQuad: return t < 0.5f ? 2f * t * t : 1f - 2f * u * u;
-                case Ease.InCubic: return t * t * t;
-                case Ease.OutCubic: return 1f - u * u * u;
-                case Ease.InOutCubic: return t < 0.5f ? 4f * t * t * t : 1f - 4f * u * u * u;
-                case Ease.InBack: return c3 * t * t * t - c1 * t * t;
-                case Ease.OutBack: return 1f - c3 * u * u * u + c1 * u * u;
-                case Ease.InBounce: return 1f - OutBounce(u);
-                case Ease.OutBounce: return OutBounce(t);
                 default: return 1f - u * u; // OutQuad, DOTween's default ease, also for Unset
             }
-        }
-
-        static float OutBounce(float t)
-        {
-            const float n = 7.5625f, d = 2.75f;
-            if (t < 1f / d)
-            {
-                return n * t * t;
-            }
-            if (t < 2f / d)
-            {
-                t -= 1.5f / d;
-                return n * t * t + 0.75f;
-            }
-            if (t < 2.5f / d)
-            {
-                t -= 2.25f / d;
-                return n * t * t + 0.9375f;
-            }
-            t -= 2.625f / d;
-            return n * t * t + 0.984375f;
         }
     }
 

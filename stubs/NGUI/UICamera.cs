@@ -5,11 +5,9 @@ using UnityEngine;
 
 public class UICamera : MonoBehaviour
 {
-    // Stand-in only: a press, release and click on `go`; true when an OnClick handler ran.
+    // Stand-in only: a click on `go`; true when an OnClick handler ran.
     public static bool Click(GameObject go)
     {
-        Send(go, "OnPress", true);
-        Send(go, "OnPress", false);
         return Send(go, "OnClick");
     }
 
@@ -19,7 +17,7 @@ public class UICamera : MonoBehaviour
         return Send(go, "OnDrag", delta);
     }
 
-    // Calls the method named `message` (private ones too) on each enabled behaviour of an object
+    // Calls the method named `message` (private ones too) on each behaviour of an object
     // active in the hierarchy; a throwing handler is logged, the others still run.
     static bool Send(GameObject go, string message, params object[] args)
     {
@@ -32,7 +30,7 @@ public class UICamera : MonoBehaviour
         bool sent = false;
         foreach (var b in go.GetComponents<MonoBehaviour>())
         {
-            if (b == null || !b.enabled)
+            if (b == null)
             {
                 continue;
             }

@@ -49,7 +49,7 @@ namespace UnityEngine
 
     public static class Resources
     {
-        public static string Root = Path.Combine(AppContext.BaseDirectory, "Resources");
+        public static readonly string Root = Path.Combine(AppContext.BaseDirectory, "Resources");
         private static readonly Dictionary<string, Sprite> Loaded = new Dictionary<string, Sprite>();
 
         // Reads <Root>/<path>.png, its size from the PNG's IHDR chunk. Missing, or not a PNG: null.

@@ -45,8 +45,8 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        public readonly Type m_Type0, m_Type1, m_Type2;
+        public readonly Type m_Type0, m_Type1;
 
-        public RequireComponent(Type type0, Type type1 = null, Type type2 = null) { (m_Type0, m_Type1, m_Type2) = (type0, type1, type2); }
+        public RequireComponent(Type type0, Type type1 = null) { (m_Type0, m_Type1) = (type0, type1); }
     }
 }

@@ -20,7 +20,7 @@ namespace UnityEngine
             Host.Played.Add(clip);
         }
 
-        public void PlayOneShot(AudioClip oneShot, float volumeScale = 1f)
+        public void PlayOneShot(AudioClip oneShot)
         {
             if (oneShot != null && CanPlay()) Host.Played.Add(oneShot);
         }

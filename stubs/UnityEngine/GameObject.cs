@@ -13,7 +13,7 @@ namespace UnityEngine
         public int layer;
         public string tag = "Untagged";
 
-        public GameObject(string name = "New Game Object", params Type[] components)
+        public GameObject(string name, params Type[] components)
         {
             this.name = name;
             Attach(new Transform());
@@ -41,7 +41,7 @@ namespace UnityEngine
         public T GetComponent<T>() => Parts.OfType<T>().FirstOrDefault();
         public Component GetComponent(Type type) => Parts.Find(type.IsInstanceOfType);
         public T[] GetComponents<T>() => Parts.OfType<T>().ToArray();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
+        public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
@@ -62,7 +62,7 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var need in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
+                foreach (var need in new[] { r.m_Type0, r.m_Type1 })
                     if (need != null && GetComponent(need) == null) AddComponent(need);
             if (typeof(Transform).IsAssignableFrom(type)) return type == typeof(RectTransform) ? transform.ToRect() : transform;
             var c = (Component)Activator.CreateInstance(type, true);
@@ -116,7 +116,7 @@ namespace UnityEngine
 
         public bool CompareTag(string value) => Go.CompareTag(value);
         public T GetComponent<T>() => Go.GetComponent<T>();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => Go.GetComponentInChildren<T>(includeInactive);
+        public T GetComponentInChildren<T>() => Go.GetComponentInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => Go.GetComponentsInChildren<T>(includeInactive);
 
         internal override void Kill()
@@ -139,10 +139,7 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        internal bool Enabled = true;
-
-        public bool enabled => Enabled;
-
-        public bool isActiveAndEnabled => Enabled && Go != null && Go.activeInHierarchy;
+        // Nothing disables a behaviour here, so only the object's activity counts.
+        public bool isActiveAndEnabled => Go != null && Go.activeInHierarchy;
     }
 }

@@ -11,7 +11,7 @@ namespace UnityEngine
         private readonly List<Coroutine> _routines = new List<Coroutine>();
 
         // Brings the messages in line with the state: Awake once when first active in the
-        // hierarchy, then OnEnable / OnDisable as "enabled and active" changes.
+        // hierarchy, then OnEnable / OnDisable as its activity changes.
         internal void Sync()
         {
             if (Dead || Go == null) return;
@@ -21,12 +21,12 @@ namespace UnityEngine
                 Send("Awake");
             }
             bool active = !Dead && Go.activeInHierarchy;
-            if (active && enabled && Awoken && !Live)
+            if (active && Awoken && !Live)
             {
                 Live = true;
                 Send("OnEnable");
             }
-            else if (!active || !enabled) Disable();
+            else if (!active) Disable();
             if (!active) StopAllCoroutines();
         }
 

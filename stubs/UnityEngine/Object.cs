@@ -25,7 +25,7 @@ namespace UnityEngine
         public override int GetHashCode() => base.GetHashCode();
         public override string ToString() => name + " (" + GetType().FullName + ")";
 
-        public static void Destroy(Object obj, float t = 0f) => Host.Doom(obj, t);
+        public static void Destroy(Object obj) => Host.Doom(obj, 0f);
 
         public static void DestroyImmediate(Object obj)
         {
@@ -46,9 +46,9 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
 
-        // Loaded scene objects (DontDestroyOnLoad included), never assets.
-        public static T[] FindObjectsOfType<T>(bool includeInactive = false) where T : Object => Host.Objects
-            .Where(g => !g.Dead && g.InScene && (includeInactive || g.activeInHierarchy))
+        // Active loaded scene objects (DontDestroyOnLoad included), never assets.
+        public static T[] FindObjectsOfType<T>() where T : Object => Host.Objects
+            .Where(g => !g.Dead && g.InScene && g.activeInHierarchy)
             .SelectMany(g => g.Parts.Prepend<Object>(g)).OfType<T>().ToArray();
 
         // Messages (Awake, Update, ...) are parameterless methods found by name, even private, in user classes.

@@ -25,12 +25,12 @@ namespace UnityEngine
         public float orthographicSize = 5f;
         public bool orthographic = true;
 
-        // The first enabled scene camera tagged MainCamera, else the first enabled one.
+        // The first active scene camera tagged MainCamera, else the first active one.
         public static Camera main
         {
             get
             {
-                var all = Array.FindAll(Object.FindObjectsOfType<Camera>(), c => c.enabled);
+                var all = Object.FindObjectsOfType<Camera>();
                 return Array.Find(all, c => c.CompareTag("MainCamera")) ?? (all.Length > 0 ? all[0] : null);
             }
         }
@@ -84,14 +84,15 @@ namespace UnityEngine
 
     public static class Physics
     {
-        // The nearest enabled box in front of the ray's origin (a box holding the origin is not hit).
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = -1)
+        // The nearest active box in front of the ray's origin (a box holding the origin is not hit).
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo)
         {
             hitInfo = default(RaycastHit);
+            float nearest = float.PositiveInfinity;
             foreach (var c in Object.FindObjectsOfType<Collider>())
-                if (c.enabled && (layerMask & 1 << c.gameObject.layer) != 0 && c.Hit(ray, out var d) && d <= maxDistance)
+                if (c.Hit(ray, out var d) && d <= nearest)
                 {
-                    maxDistance = d;
+                    nearest = d;
                     hitInfo = new RaycastHit { collider = c, point = ray.GetPoint(d) };
                 }
             return hitInfo.collider != null;

@@ -15,7 +15,7 @@ namespace UnityEngine
         // One line per key: type (i, f or s), key and value, tab separated, URI-escaped.
         public static string FilePath
         {
-            get { return _path ?? (_path = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE") ?? Path.Combine(Directory.GetCurrentDirectory(), "playerprefs.txt")); }
+            get { return _path ?? (_path = Path.Combine(Directory.GetCurrentDirectory(), "playerprefs.txt")); }
             set { (_path, _data) = (value, null); }
         }
 
@@ -32,9 +32,9 @@ namespace UnityEngine
             }
         }
 
-        public static int GetInt(string key, int defaultValue = 0) => Get(key, 'i') is string v ? int.Parse(v, CultureInfo.InvariantCulture) : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0f) => Get(key, 'f') is string v ? float.Parse(v, CultureInfo.InvariantCulture) : defaultValue;
-        public static string GetString(string key, string defaultValue = "") => Get(key, 's') ?? defaultValue;
+        public static int GetInt(string key) => Get(key, 'i') is string v ? int.Parse(v, CultureInfo.InvariantCulture) : 0;
+        public static float GetFloat(string key) => Get(key, 'f') is string v ? float.Parse(v, CultureInfo.InvariantCulture) : 0f;
+        public static string GetString(string key) => Get(key, 's') ?? "";
         public static void SetInt(string key, int value) => Set(key, 'i', value.ToString(CultureInfo.InvariantCulture));
         public static void SetFloat(string key, float value) => Set(key, 'f', value.ToString("R", CultureInfo.InvariantCulture));
         public static void SetString(string key, string value) => Set(key, 's', value ?? "");

@@ -135,7 +135,6 @@ namespace UnityEngine
                 {
                     var copy = (Component)Create(c.GetType());
                     go.Attach(copy);
-                    if (c is Behaviour b) ((Behaviour)copy).Enabled = b.enabled;
                     map[c] = copy;
                 }
             foreach (var child in st.Children) Tree(child.gameObject, map).transform.Attach(t);

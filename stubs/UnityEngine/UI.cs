@@ -23,9 +23,9 @@ namespace UnityEngine
             return true;
         }
 
-        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam = null)
+        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint)
         {
-            return ScreenPointToLocalPointInRectangle(rect, screenPoint, cam, out var p) && rect.rect.Contains(p);
+            return ScreenPointToLocalPointInRectangle(rect, screenPoint, null, out var p) && rect.rect.Contains(p);
         }
     }
 }
