@@ -36,7 +36,10 @@ namespace Ui
 
         void Start()
         {
-            _region = GetComponent<Collider>();
+            if (_region == null)
+            {
+                _region = GetComponent<Collider>();
+            }
             _rectTransform = GetComponent<RectTransform>();
             _eventSystem = EventSystem.current;
         }

@@ -34,11 +34,6 @@ namespace Zenject
         private readonly List<THandler> _listeners = new List<THandler>();
         private bool _disposed;
 
-        public int NumListeners
-        {
-            get { return _listeners.Count; }
-        }
-
         public void Listen(THandler listener)
         {
             Assert.That(!_listeners.Contains(listener), "Tried to listen to signal '{0}' twice with the same method", GetType().Name);

@@ -13,7 +13,7 @@ namespace Components.Tests
         readonly List<string> _log = new List<string>();
 
         // A UI rect under the whole screen (a screen point is a world point without a canvas camera).
-        MonoBehaviour Area(Type type, bool collider)
+        MonoBehaviour Area(Type type, bool collider, Collider region = null)
         {
             var go = new GameObject("Touch", typeof(RectTransform));
             ((RectTransform)go.transform).sizeDelta = new Vector2(4000, 4000);
@@ -27,6 +27,10 @@ namespace Components.Tests
             {
                 Action<Vector2> log = p => _log.Add(FormattableString.Invariant($"{kind} {p.x:0.##} {p.y:0.##}"));
                 Host.SetField(area, "On" + kind, log);
+            }
+            if (region != null)
+            {
+                Host.SetField(area, "_region", region);
             }
             Host.Frame();
             return area;
@@ -90,6 +94,17 @@ namespace Components.Tests
             _log.Clear();
             Host.Tap(W(0.5f, 0));
             Assert.Equal(new[] { "Press 0.5 0", "Release 0.5 0", "Click 0.5 0" }, _log);
+        }
+
+        // A collider set in the inspector on another object stays the region after Start.
+        [Theory, InlineData(typeof(TouchArea)), InlineData(typeof(UiTouchArea))]
+        public void AColliderSetOnAnotherObjectIsTheRegion(Type type)
+        {
+            var region = Make<BoxCollider>("Region");
+            region.transform.position = new Vector3(3, 0, 0);
+            Area(type, true, region);
+            Host.Tap(W(3, 0));
+            Assert.Equal(new[] { "Press 3 0", "Release 3 0", "Click 3 0" }, _log);
         }
 
         [Fact]

@@ -103,6 +103,13 @@ namespace Questbox.Game.Tests
             Tap("Cell1");
             Assert.Equal("Cell1[key selected]", Shown("Cell1"));
             Assert.Equal("Cell2[note]", Shown("Cell2"));
+
+            // A wide icon is capped on its larger side, within a frame.
+            var icon = Game.Find("Icon").GetComponent<UISprite>();
+            icon.width = 400;
+            icon.height = 200;
+            Host.Frame();
+            Assert.Equal((120, 60), (icon.width, icon.height));
         }
 
         [Fact]

@@ -1,3 +1,4 @@
+using Questbox.Helpers;
 using Xunit;
 
 namespace Questbox.Game.Tests
@@ -98,6 +99,21 @@ namespace Questbox.Game.Tests
         }
 
         [Fact]
+        public void ALockLeftUnsolvedLeavesTheNextLockItsPassword()
+        {
+            EnterRoom("Door");
+            Tap("Door", "Back", "Pause", "Menu");
+            EnterRoom("Compass");
+            Tap("Compass", "N");
+            Wait(0.6f);
+            Tap("E");
+            Wait(0.6f);
+            Tap("S");
+            Wait(1.2f);
+            Assert.Equal("Wires", Room);
+        }
+
+        [Fact]
         public void TheCompassBallGoesOnlyToANeighbour()
         {
             EnterRoom("Compass");
@@ -158,11 +174,13 @@ namespace Questbox.Game.Tests
             Assert.Equal("Rings", Room);
         }
 
+        // A second lock in the room, opened first, leaves the rings their reset on the next start.
         [Fact]
         public void TheRingsOpenAtZeroAndTheLastRoomReturnsToTheMenu()
         {
             EnterRoom("Rings");
-            Tap("Rings");
+            Game.Scene.Context.Container.Resolve<DialogOpener.Transitions>().DoorLock.Fire();
+            Tap("Back", "Rings");
             Assert.Equal("Middle[@180]", Shown("Middle"));
             foreach (var (ring, turns) in new[] { ("Outer", 1), ("Middle", 2), ("Inner", 3) })
             {
@@ -175,6 +193,10 @@ namespace Questbox.Game.Tests
             Assert.Equal(new[] { "Menu" }, Screens);
             Assert.True(Game.Scene.Controller.CurrentRoom == null);
             Assert.False(Game.BannerUp);
+            Tap("Play");
+            Wait(2);
+            Tap("Rings");
+            Assert.Equal("Middle[@180]", Shown("Middle"));
         }
 
         [Fact]

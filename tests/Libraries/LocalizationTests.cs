@@ -64,6 +64,11 @@ namespace Libraries.Tests
             Application.systemLanguage = SystemLanguage.German;
 
             Assert.Equal(Language.Russian, Starting(Language.English, Language.Russian, Language.German));
+
+            UILabel label;
+            Start(Data(Language.English, Language.Russian, Language.German), out label).Resolve<ILocalizationLanguage>().NextLanguage();
+            Reload();
+            Assert.Equal(Language.German, Starting(Language.English, Language.Russian, Language.German));
         }
 
         [Fact]

@@ -58,6 +58,7 @@ namespace Acme.Localization {
                 index += AvailableLanguages.Length;
             }
             CurrentLanguage = AvailableLanguages[ index ];
+            _dataService.SetInt( SavedLanguage, (int) CurrentLanguage );
             _onLanguageChanged.Fire();
         }
 
@@ -65,6 +66,7 @@ namespace Acme.Localization {
             Int32 index     = Array.IndexOf( AvailableLanguages, CurrentLanguage ) + 1;
             // Wraps: with 3 languages, index 2 + 1 = 3 becomes 0. An empty list divides by zero.
             CurrentLanguage = AvailableLanguages[ index % AvailableLanguages.Length ];
+            _dataService.SetInt( SavedLanguage, (int) CurrentLanguage );
             _onLanguageChanged.Fire();
         }
     }

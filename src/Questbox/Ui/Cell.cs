@@ -58,7 +58,7 @@ namespace Questbox.Ui
         }
 
         /// <summary>
-        /// Caps the icon so its larger side is at most 120. Width is derived from height via the
+        /// Caps the icon so its larger side is at most 120, and derives the other side via the
         /// aspect ratio. Example: a 200x100 sprite with aspect 2 becomes 120x60. The rect is
         /// centred on the cell in every branch.
         /// </summary>
@@ -66,7 +66,7 @@ namespace Questbox.Ui
         {
             float aspectRatio = _icon.aspectRatio;
 
-            if (_icon.height > 120)
+            if (_icon.height > 120 && _icon.height >= _icon.width)
             {
                 _icon.width = (int)(120 * aspectRatio);
                 _icon.height = 120;

@@ -96,13 +96,13 @@ namespace Questbox.Ui
 
       void CheckMatch()
       {
-         // eulerAngles.z is always in the range 0 to 360, so an angle of 359.95 does not count as
-         // aligned; only values near 0 pass.
-         if (Math.Abs(_outerRing.transform.eulerAngles.z) < 0.1f)
+         // eulerAngles.z is in the range 0 to 360, so the remainder by 360 lets an angle of 359.95
+         // count as aligned, like one of 0.05.
+         if (Math.Abs(Math.IEEERemainder(_outerRing.transform.eulerAngles.z, 360)) < 0.1f)
          {
-            if (Math.Abs(_middleRing.transform.eulerAngles.z) < 0.1f)
+            if (Math.Abs(Math.IEEERemainder(_middleRing.transform.eulerAngles.z, 360)) < 0.1f)
             {
-               if (Math.Abs(_innerRing.transform.eulerAngles.z) < 0.1f)
+               if (Math.Abs(Math.IEEERemainder(_innerRing.transform.eulerAngles.z, 360)) < 0.1f)
                {
                   D.Log("Solved!");
                   _onMatch();

@@ -24,6 +24,8 @@ namespace Questbox.Ux
       string _currentCode = String.Empty;
       string _code;
       bool _solved;
+      bool _setPasswordListened;
+      bool _levelStartListened;
       
       [Inject]
       public CodeLockController(CodelockBase view, NavigationSignal.OnBack onBack, QuestSignal.OpenLock openLock,
@@ -40,13 +42,15 @@ namespace Questbox.Ux
 
       public override void Listen()
       {
-         // Checks the listener count so that opening the screen again does not subscribe twice.
-         if (_setPass.NumListeners == 0)
+         // Each handler is subscribed once, so opening the screen again does not subscribe twice.
+         if (!_setPasswordListened)
          {
+            _setPasswordListened = true;
             _setPass.Listen(SetPassword);
          }
-         if (_levelStart.NumListeners == 0)
+         if (!_levelStartListened)
          {
+            _levelStartListened = true;
             _levelStart.Listen(ResetPuzzle);
          }
          if (!_solved)
@@ -80,6 +84,7 @@ namespace Questbox.Ux
          _currentCode = String.Empty;
          _view.Reset();
          // Reset is done only once per subscription, and Listen subscribes again on the next open.
+         _levelStartListened = false;
          _levelStart.Unlisten(ResetPuzzle);
       }
 
@@ -113,8 +118,9 @@ namespace Questbox.Ux
          _openLock.Fire("CodeLock");
          _view.SetQueue("Unlocked");
          
-         if (_setPass.NumListeners != 0)
+         if (_setPasswordListened)
          {
+            _setPasswordListened = false;
             // Unsubscribes once solved so that later passwords don't reopen the puzzle.
             _setPass.Unlisten(SetPassword);
          }

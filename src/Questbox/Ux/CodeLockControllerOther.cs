@@ -25,6 +25,8 @@ namespace Questbox.Ux
       string _currentCode = String.Empty;
       string _code;
       bool _solved;
+      bool _setPasswordListened;
+      bool _levelStartListened;
       
       [Inject]
       public CodeLockControllerOther(CodelockBase view, NavigationSignal.OnBack onBack, QuestSignal.OpenLock openLock,
@@ -41,14 +43,16 @@ namespace Questbox.Ux
 
       public override void Listen()
       {
-         // Checks the listener count so that opening the screen again does not subscribe twice.
-         // This also stops the subscription if some other listener is already present.
-         if (_setPass.NumListeners == 0)
+         // Each handler is subscribed once, so opening the screen again does not subscribe twice,
+         // whatever other locks listen to the same signals.
+         if (!_setPasswordListened)
          {
+            _setPasswordListened = true;
             _setPass.Listen(SetPassword);
          }
-         if (_levelStart.NumListeners == 0)
+         if (!_levelStartListened)
          {
+            _levelStartListened = true;
             _levelStart.Listen(ResetPuzzle);
          }
          if (!_solved)
@@ -84,6 +88,7 @@ namespace Questbox.Ux
          _view.Reset();
          // Reset is done only once per subscription, and Listen subscribes again the next time the
          // screen opens.
+         _levelStartListened = false;
          _levelStart.Unlisten(ResetPuzzle);
       }
 
@@ -117,8 +122,9 @@ namespace Questbox.Ux
          _openLock.Fire("CodeOther");
          _view.SetQueue("Unlocked");
          
-         if (_setPass.NumListeners != 0)
+         if (_setPasswordListened)
          {
+            _setPasswordListened = false;
             // Once solved, later password broadcasts no longer reset this lock.
             _setPass.Unlisten(SetPassword);
          }

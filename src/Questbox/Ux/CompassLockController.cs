@@ -26,6 +26,8 @@ namespace Questbox.Ux
         string _currentCode = String.Empty;
         string _code;
         bool _solved;
+        bool _setPasswordListened;
+        bool _levelStartListened;
         bool _ready = true;
         
         public CompassLockController(CompassLock view, NavigationSignal.OnBack onBack,
@@ -42,12 +44,14 @@ namespace Questbox.Ux
 
         public override void Listen()
         {
-            if (_setPassword.NumListeners == 0)
+            if (!_setPasswordListened)
             {
+                _setPasswordListened = true;
                 _setPassword.Listen(SetPassword);
             }
-            if (_levelStart.NumListeners == 0)
+            if (!_levelStartListened)
             {
+                _levelStartListened = true;
                 _levelStart.Listen(ResetPuzzle);
             }
             // Asks for the password on every open, even once solved.
@@ -100,6 +104,7 @@ namespace Questbox.Ux
             // screen once the tween ends.
             _solved = true;
             _openLock.Fire("CompassLock");
+            _setPasswordListened = false;
             _setPassword.Unlisten(SetPassword);
         }
         
@@ -112,10 +117,11 @@ namespace Questbox.Ux
             }
 
             // A sliding window holds the most recent moves. For example, with password "NES" the
-            // history "NNES" is cut to "NES".
+            // history "NNES" is cut to "NES", and a longer history left by a longer password is cut
+            // the same way.
             if (_currentCode.Length >= _code.Length)
             {
-                _currentCode = _currentCode.Remove(0, 1);
+                _currentCode = _currentCode.Remove(0, _currentCode.Length - _code.Length + 1);
             }
             
             _currentCode += direction;
@@ -137,8 +143,8 @@ namespace Questbox.Ux
             _currentPoint = _view.StartPoint;
             _view.ResetBall();
             _solved = false;
-            // The code history is not cleared here, so moves from before the reset still count
-            // toward the window.
+            _currentCode = String.Empty;
+            _levelStartListened = false;
             _levelStart.Unlisten(ResetPuzzle);
         }
     }

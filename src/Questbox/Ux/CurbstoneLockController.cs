@@ -25,6 +25,8 @@ namespace Questbox.Ux
       string _currentCode = String.Empty;
       string _code;
       bool _solved;
+      bool _setPasswordListened;
+      bool _levelStartListened;
       
       [Inject]
       public CurbstoneLockController(CodelockBase view, NavigationSignal.OnBack onBack, QuestSignal.OpenLock openLock,
@@ -42,13 +44,15 @@ namespace Questbox.Ux
       public override void Listen()
       {
          D.Log("Listen");
-         // Checks the listener count so that reopening does not subscribe twice.
-         if (_setPass.NumListeners == 0)
+         // Each handler is subscribed once, so reopening does not subscribe twice.
+         if (!_setPasswordListened)
          {
+            _setPasswordListened = true;
             _setPass.Listen(SetPassword);
          }
-         if (_levelStart.NumListeners == 0)
+         if (!_levelStartListened)
          {
+            _levelStartListened = true;
             _levelStart.Listen(ResetPuzzle);
          }
          if (!_solved)
@@ -83,6 +87,7 @@ namespace Questbox.Ux
          _currentCode = String.Empty;
          _view.Reset();
          // Reset is done only once per subscription, and Listen subscribes again on the next open.
+         _levelStartListened = false;
          _levelStart.Unlisten(ResetPuzzle);
       }
 
@@ -100,10 +105,9 @@ namespace Questbox.Ux
             _currentCode = _currentCode.Remove(0, 1);
          }
          
-         // The view shows the window before the new digit is added, so the display is one digit
-         // behind.
-         _view.SetQueue(_currentCode);
          _currentCode += digit;
+         // The view shows the window with the new digit.
+         _view.SetQueue(_currentCode);
          D.Log("currentQueue", _currentCode);   
          D.Log("currentPass", _code);   
          if (_currentCode != _code)
@@ -113,8 +117,9 @@ namespace Questbox.Ux
          _openLock.Fire("CurbstoneLock");
          _view.SetQueue("Unlocked");
          
-         if (_setPass.NumListeners != 0)
+         if (_setPasswordListened)
          {
+            _setPasswordListened = false;
             // Once solved, later password broadcasts no longer reset this lock.
             _setPass.Unlisten(SetPassword);
          }

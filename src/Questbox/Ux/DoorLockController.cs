@@ -22,6 +22,8 @@ namespace Questbox.Ux
 
       string _queue;
       bool _solved;
+      bool _setPasswordListened;
+      bool _levelStartListened;
       string _currentQueue = string.Empty;
 
       public DoorLockController(DoorLock view, QuestSignal.SetPassword setPassword, QuestSignal.LockInitialization lockInitialization,
@@ -41,12 +43,14 @@ namespace Questbox.Ux
          // password again.
          if (!_solved)
          {
-            if (_setPass.NumListeners == 0)
+            if (!_setPasswordListened)
             {
+               _setPasswordListened = true;
                _setPass.Listen(SetPassword);
             }
-            if (_levelStart.NumListeners == 0)
+            if (!_levelStartListened)
             {
+               _levelStartListened = true;
                _levelStart.Listen(ResetPuzzle);
             }
             _codelockInitialization.Fire("DoorLock");
@@ -67,6 +71,7 @@ namespace Questbox.Ux
          {
             _solved = true;
             _view.MarkSolved(true);
+            _setPasswordListened = false;
             _setPass.Unlisten(SetPassword);
             _openLock.Fire("DoorLock");
             // Leaves the screen as soon as the lock is solved.
@@ -86,6 +91,7 @@ namespace Questbox.Ux
          _solved = false;
          _view.MarkSolved(false);
          _view.ResetPins();
+         _levelStartListened = false;
          _levelStart.Unlisten(ResetPuzzle);
       }
    }

@@ -42,10 +42,10 @@ namespace Questbox.Ux
       void OnSelect(int index)
       {
          D.Log("OnSelect", index);
-         // The game window opens first and the level loads after it, so Game.Listen may find no
-         // current room before LoadLevel runs.
-         _transitions.Game.Fire();
+         // The level loads before the game window opens, so Game.Listen finds it and loads no
+         // other.
          _roomController.LoadLevel(index);
+         _transitions.Game.Fire();
       }
    }
 }

@@ -14,6 +14,7 @@ namespace Questbox.Ux
         private readonly QuestSignal.LevelStart _levelStart;
 
         private bool _solved;
+        private bool _levelStartListened;
 
         [Inject]
         public RingLockController(RingLock view, NavigationSignal.OnBack onBack, QuestSignal.OpenLock openLock, QuestSignal.LevelStart levelStart): base(view)
@@ -26,10 +27,11 @@ namespace Questbox.Ux
 
         public override void Listen()
         {
-            // LevelStart is registered only when it has no listeners yet, so several puzzles
-            // sharing the signal do not stack duplicate ResetPuzzle handlers.
-            if (_levelStart.NumListeners == 0)
+            // ResetPuzzle is registered only when this lock has not registered it yet, so reopening
+            // does not stack duplicates, whatever other puzzles listen to the same signal.
+            if (!_levelStartListened)
             {
+                _levelStartListened = true;
                 _levelStart.Listen(ResetPuzzle);
             }
 
@@ -62,6 +64,7 @@ namespace Questbox.Ux
         {
             _view.MarkSolved(false);
             _view.ResetRings();            
+            _levelStartListened = false;
             _levelStart.Unlisten(ResetPuzzle);
         }
     }

@@ -16,6 +16,7 @@ namespace Questbox.Ux
 
         private int _wires;
         private WireColor _selected;
+        private bool _levelStartListened;
 
         public WiresLockController(WiresLock view, NavigationSignal.OnBack onBack, QuestSignal.OpenLock onOpen, QuestSignal.LevelStart levelStart): base(view)
         {
@@ -27,10 +28,10 @@ namespace Questbox.Ux
 
         public override void Listen()
         {
-            // Same single-listener guard as the ring lock, which keeps ResetPuzzle from being
-            // added twice.
-            if (_levelStart.NumListeners == 0)
+            // Same guard as the ring lock, which keeps ResetPuzzle from being added twice.
+            if (!_levelStartListened)
             {
+                _levelStartListened = true;
                 _levelStart.Listen(ResetPuzzle);
             }
 
@@ -72,6 +73,7 @@ namespace Questbox.Ux
         {
             _wires = 0;
             _view.ResetWires();
+            _levelStartListened = false;
             _levelStart.Unlisten(ResetPuzzle);
         }
     }
