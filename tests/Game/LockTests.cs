@@ -79,9 +79,12 @@ namespace Questbox.Game.Tests
             Assert.Equal("Compass", Room);
         }
 
+        // The door lock left unsolved first still leaves the compass its own password.
         [Fact]
         public void TheCompassOpensOnItsPathAndClosesOnceTheBallArrives()
         {
+            EnterRoom("Door");
+            Tap("Door", "Back", "Pause", "Menu");
             EnterRoom("Compass");
             Tap("Compass");
             Assert.Equal("Center[ball]", Shown("Center"));
@@ -95,21 +98,6 @@ namespace Questbox.Game.Tests
             Wait(0.6f);
             Assert.Equal(new[] { "Game" }, Screens);
             Wait(0.6f);
-            Assert.Equal("Wires", Room);
-        }
-
-        [Fact]
-        public void ALockLeftUnsolvedLeavesTheNextLockItsPassword()
-        {
-            EnterRoom("Door");
-            Tap("Door", "Back", "Pause", "Menu");
-            EnterRoom("Compass");
-            Tap("Compass", "N");
-            Wait(0.6f);
-            Tap("E");
-            Wait(0.6f);
-            Tap("S");
-            Wait(1.2f);
             Assert.Equal("Wires", Room);
         }
 
