@@ -161,7 +161,7 @@ namespace Ui
                 {
                     if (SendDelta)
                     {
-                        OnPress((Vector2)_touch);
+                        OnPress(_touch);
                     }
                     else
                     {
@@ -176,7 +176,7 @@ namespace Ui
                 {
                     // Holds the largest distance from _previous seen so far. Because _previous
                     // moves along during a drag, this stays above the threshold once crossed.
-                    _distance = Mathf.Max(Vector2.Distance(_previous, (Vector2)Input.mousePosition), _distance);
+                    _distance = Mathf.Max(Vector2.Distance(_previous, Input.mousePosition), _distance);
                 }
                 else
                 {
@@ -194,7 +194,7 @@ namespace Ui
                 {
                     if (SendDelta)
                     {
-                        OnDrag((Vector2)(Input.mousePosition - _previous));
+                        OnDrag(Input.mousePosition - _previous);
                     }
                     else
                     {
@@ -208,7 +208,7 @@ namespace Ui
                     }
                     else
                     {
-                        _previous = (Vector3)localPoint;
+                        _previous = localPoint;
                     }
                 }
             }
@@ -219,12 +219,12 @@ namespace Ui
             {
                 if (OnRelease != null)
                 {
-                    OnRelease((Vector2)_touch);
+                    OnRelease(_touch);
                 }
 
                 if (_hits && !_drag && OnClick != null)
                 {
-                    OnClick((Vector2)_touch);
+                    OnClick(_touch);
                 }
 
                 _hits = false;

@@ -153,7 +153,7 @@ namespace Ui
                 {
                     if (_sendDelta)
                     {
-                        OnPress((Vector2)_touch);
+                        OnPress(_touch);
                     }
                     else
                     {
@@ -167,7 +167,7 @@ namespace Ui
                 if (_sendDelta)
                 {
                     // The running maximum keeps a drag alive after the threshold is first crossed.
-                    _distance = Mathf.Max(Vector2.Distance(_previous, (Vector2)Input.mousePosition), _distance);
+                    _distance = Mathf.Max(Vector2.Distance(_previous, Input.mousePosition), _distance);
                 }
                 else
                 {
@@ -185,7 +185,7 @@ namespace Ui
                 {
                     if (_sendDelta)
                     {
-                        OnDrag((Vector2)(Input.mousePosition - _previous));
+                        OnDrag(Input.mousePosition - _previous);
                     }
                     else
                     {
@@ -199,7 +199,7 @@ namespace Ui
                     }
                     else
                     {
-                        _previous = (Vector3)localPoint;
+                        _previous = localPoint;
                     }
                 }
             }
@@ -209,12 +209,12 @@ namespace Ui
             {
                 if (OnRelease != null)
                 {
-                    OnRelease((Vector2)_touch);
+                    OnRelease(_touch);
                 }
 
                 if (_hits && !_drag && OnClick != null)
                 {
-                    OnClick((Vector2)_touch);
+                    OnClick(_touch);
                 }
 
                 _hits = false;

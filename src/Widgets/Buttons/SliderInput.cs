@@ -62,7 +62,7 @@ namespace Widgets.Buttons
 
                 if (hit)
                 {
-                    _offset = transform.position - (Vector3) _inputHelper.CursorPosition();
+                    _offset = transform.position - _inputHelper.CursorPosition();
                     _pressed = true;
                 }
             }
