@@ -71,13 +71,13 @@ namespace Acme.Localization {
                 return _cachedId[ id ];
             }
 
-            var domain = _data.FindKeyById( id );
+            var key = _data.FindKeyById( id );
             // An unknown id fails the assert.
-            Assert.IsNotNull( domain, "Unknown id \"" + id + "\"!" );
+            Assert.IsNotNull( key, "Unknown id \"" + id + "\"!" );
 
-            _cachedId[ id ] = domain;
+            _cachedId[ id ] = key;
 
-            return domain;
+            return key;
         }
     }
 }

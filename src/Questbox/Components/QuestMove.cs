@@ -22,11 +22,11 @@ namespace Questbox.Components
             DOVirtual.Float(0f, 1f, _duration, MoveToPosition);    
         }
 
-        public void MoveToPosition(float complitance)
+        public void MoveToPosition(float progress)
         {
             transform.DOMove(_targetPosition.position, _duration)
                 .SetEase(_ease);
-            if (complitance >= 1f)
+            if (progress >= 1f)
             {
                 _event.Invoke();
             }

@@ -97,8 +97,8 @@ namespace Questbox.Gameplay
                 if(length > lenthCurrent)
                 {
                     Vector3 direction = secondPoint.position - firstPoint.position;
-                    float tempVal = length - direction.magnitude;
-                    float distanceDiff = lenthCurrent - tempVal;
+                    float edgeStart = length - direction.magnitude;
+                    float distanceDiff = lenthCurrent - edgeStart;
 
                     return firstPoint.position + direction.normalized * distanceDiff;
                 }
