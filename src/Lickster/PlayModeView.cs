@@ -149,25 +149,23 @@ namespace Lickster
             _audio.Play(_settings.LickingSounds[UnityEngine.Random.Range(0, _settings.LickingSounds.Length)]);
             SetMessage();
 
-            GetEffect().Good(GetSprite());
+            GetEffect().Good(GetAngle());
             Remove();
         }
 
         public void Bad()
         {
-            GetEffect().Bad(GetSprite());
+            GetEffect().Bad(GetAngle());
             Remove();
         }
 
         private void Begin()
         {
-            var o1 = _background.transform;
-            o1.localScale = new Vector3(1f, 1f, 1f);
-            o1.DOScale(1.2f, 3f).SetEase(_settings.EaseBegin);
+            _background.transform.localScale = new Vector3(1f, 1f, 1f);
+            _background.transform.DOScale(1.2f, 3f).SetEase(_settings.EaseBegin);
 
-            var o2 = _fruit.transform;
-            o2.localScale = new Vector3(0.5f, 0.5f, 0.5f);
-            o2.DOScale(0.9f, 4f).SetEase(_settings.EaseBegin);
+            _fruit.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
+            _fruit.transform.DOScale(0.9f, 4f).SetEase(_settings.EaseBegin);
         }
 
         /// <summary>
@@ -220,7 +218,7 @@ namespace Lickster
             return instance;
         }
 
-        private float GetSprite()
+        private float GetAngle()
         {
             return _available[0].localEulerAngles.z;
         }

@@ -1,4 +1,5 @@
 using DG.Tweening;
+using Helpers;
 using UnityEngine;
 
 namespace Questbox.Gameplay
@@ -11,7 +12,7 @@ namespace Questbox.Gameplay
         /// </summary>
         private void AnimateScreamer()
         {
-            global::Helpers.GameObjectHelpers.Activate(_screamer.gameObject);
+            GameObjectHelpers.Activate(_screamer.gameObject);
             _screamer.color = new Color(1f,1f,1f,0f);
             _screamer.DOColor(Color.white, 1f)
                 .SetEase(_screamerAnimation);

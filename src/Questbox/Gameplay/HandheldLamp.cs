@@ -43,7 +43,7 @@ namespace Questbox.Gameplay
         /// </summary>
         private void AnimateDarkness()
         {
-            global::Helpers.GameObjectHelpers.Activate(_darkness.gameObject);
+            GameObjectHelpers.Activate(_darkness.gameObject);
             _darkness.color = new Color(0f,0f,0f,0f);
             _darkness.DOColor(Color.black, 1f)
                 .SetEase(_darknessAnimation)
